@@ -1,0 +1,123 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class SplitLayout : MonoBehaviour {
+
+
+    public void Split(SplitLayoutSplit splitLayoutSplit) {
+
+    }
+
+
+}
+
+/// <summary>
+/// Grid of group IDs read from layout[row][column].
+/// </summary>
+public class SplitLayoutSplit {
+    public SplitLayoutCoordinate[] coordinates;
+    public Dictionary<int, List<SplitLayoutCoordinate>> splitLayoutAreas;
+    public SplitLayoutSplit(int rowsCount, int columnsCount, int[][] layout) {
+        coordinates = new SplitLayoutCoordinate[rowsCount];
+        // A mismatch is only logged, and construction continues.
+        if (rowsCount != layout.Length) {
+            Debug.LogError("rowsCount must be the length of layout array");
+        }
+        for (int i = 0; i < layout.Length; i++) {
+            // A short row is logged and skipped. Entries beyond columnsCount are ignored.
+            if (layout[i].Length < columnsCount) {
+                Debug.LogError(" all columns must have lenght specified in columnsCount, problem with colum " + i);
+            }
+            else {
+                for (int j = 0; j < columnsCount; j++) {
+                    coordinates[i] = new SplitLayoutCoordinate(i, j);
+                    coordinates[i].groupID = layout[i][j];
+                }
+            }
+        }
+        this.rowsCount = rowsCount;
+        this.columnsCount = columnsCount;
+    }
+
+    public int rowsCount {get; private set;}
+    public int columnsCount { get; private set; }
+
+    /// <summary>
+    /// First throws when no coordinate matches.
+    /// </summary>
+    private int GetGroupAtCoordinate(SplitLayoutCoordinate coord) {
+        var theThing = coordinates.First(x => coord.x == x.x && coord.y == x.y);
+        return theThing.groupID;
+    }
+
+
+    /// <summary>
+    /// Up is +1 y and Left is -1 x; any other value is treated as Down (-1 y). An out-of-bounds
+    /// neighbour never counts as the same group.
+    /// </summary>
+    private bool IsSameGroupID(SplitLayoutCoordinate current, Direction dir) {
+        SplitLayoutCoordinate coordinates = null;
+        if (dir == Direction.Up) {
+            coordinates = new SplitLayoutCoordinate(current, 0, 1);
+        }
+        else if (dir == Direction.Left) {
+            coordinates = new SplitLayoutCoordinate(current, -1, 0);
+        }
+        else if (dir == Direction.Right) {
+            coordinates = new SplitLayoutCoordinate(current, 1, 0);
+        }
+        else {
+            coordinates = new SplitLayoutCoordinate(current, 0, -1);
+        }
+
+        if (IsCoordinateOverBounds(coordinates)) {
+            return false;
+        }
+
+        if (GetGroupAtCoordinate(coordinates) == GetGroupAtCoordinate(current)) {
+            return true;
+        }
+
+        return false;
+    }
+
+    /// <summary>
+    /// Valid x is [0, columnsCount) and valid y is [0, rowsCount).
+    /// </summary>
+    private bool IsCoordinateOverBounds(SplitLayoutCoordinate current) {
+        if (current.x >= columnsCount || current.x < 0) {
+            return true;
+        }
+        if (current.y >= rowsCount || current.y < 0) {
+            return true;
+        }
+
+        return false;
+    }
+
+    public class SplitLayoutCoordinate {
+        public int groupID;
+        public int x;
+        public int y;
+
+        public SplitLayoutCoordinate(int x, int y) {
+            this.x = x;
+            this.y = y;
+        }
+
+        /// <summary>
+        /// Offset copy. groupID is left at 0.
+        /// </summary>
+        public SplitLayoutCoordinate(SplitLayoutCoordinate current, int x, int y) {
+            this.x = current.x + x;
+            this.y = current.y + y;
+        }
+    }
+
+    public enum Direction {
+        Up,Left,Down,Right
+    }
+}
