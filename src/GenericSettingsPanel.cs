@@ -65,11 +65,12 @@ public class GenericSettingsPanel : MonoBehaviour
         if (keyLogger == null && useKeyToggle)
         {
             Debug.Log("olen täällä");
-            // Rebuilds before toggling so reopened panels show the current settings.
+            // Rebuilds after toggling, once OnDisable has kept the current values, so reopened
+            // panels show them.
             keyLogger = InvokeAction.Invoke(() => Input.GetKeyUp(key), () => 
             {
-                Refresh();
                 gameObject.SetActive(!gameObject.activeSelf);
+                Refresh();
                 Debug.Log("toimin");
             }, true, true);
         }
@@ -251,7 +252,7 @@ public class GenericSettingsPanel : MonoBehaviour
 
                 // Slider 0.5 on a range 10 to 20 sets 15; the start position inverts the current
                 // value.
-                settings.Add(new GenericSetting(s.Name, (float amount) =>
+                settings.Add(new GenericSetting(attribute.settingName, (float amount) =>
                 {
                     c.SetValue(adjustable, Mathf.Lerp(attribute.minAmount, attribute.maxAmount, amount));
                     return c.GetValue(adjustable).ToString();

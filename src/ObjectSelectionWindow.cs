@@ -50,6 +50,8 @@ public class ObjectSelectionWindow : MonoBehaviour {
             // Confirm starts disabled until Select receives an item whose prerequisite passes.
             confirmation.interactable = false;
         }
+        customButtonsLeft?.ForEach(x => AddButton(true, x.name, x.action));
+        customButtonsRight?.ForEach(x => AddButton(false, x.name, x.action));
         label.text = title;
 
         foreach (var item in clones) {
@@ -110,8 +112,8 @@ public class ObjectSelectionWindow : MonoBehaviour {
     /// Stores the selection that the Confirm callback reads.
     /// </summary>
     public void Select(ISelectionWindowItem windowItem) {
-        if (windowItem.ConfirmationPrequisities && confirmation != null) {
-            confirmation.interactable = true;
+        if (confirmation != null) {
+            confirmation.interactable = windowItem.ConfirmationPrequisities;
         }
         dataText.text = windowItem.Description;
         selected = windowItem;

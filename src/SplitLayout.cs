@@ -7,8 +7,18 @@ using UnityEngine.UI;
 public class SplitLayout : MonoBehaviour {
 
 
+    /// <summary>
+    /// Makes one child area a group, anchored to the bounding box of the group's cells.
+    /// </summary>
     public void Split(SplitLayoutSplit splitLayoutSplit) {
-
+        foreach (var area in splitLayoutSplit.splitLayoutAreas) {
+            var rect = new GameObject(area.Key.ToString()).AddComponent<RectTransform>();
+            rect.SetParent(transform, false);
+            rect.anchorMin = new Vector2((float)area.Value.Min(c => c.x) / splitLayoutSplit.columnsCount, (float)area.Value.Min(c => c.y) / splitLayoutSplit.rowsCount);
+            rect.anchorMax = new Vector2((area.Value.Max(c => c.x) + 1f) / splitLayoutSplit.columnsCount, (area.Value.Max(c => c.y) + 1f) / splitLayoutSplit.rowsCount);
+            rect.sizeDelta = Vector2.zero;
+            rect.anchoredPosition = Vector2.zero;
+        }
     }
 
 
@@ -21,7 +31,8 @@ public class SplitLayoutSplit {
     public SplitLayoutCoordinate[] coordinates;
     public Dictionary<int, List<SplitLayoutCoordinate>> splitLayoutAreas;
     public SplitLayoutSplit(int rowsCount, int columnsCount, int[][] layout) {
-        coordinates = new SplitLayoutCoordinate[rowsCount];
+        coordinates = new SplitLayoutCoordinate[layout.Length * columnsCount];
+        splitLayoutAreas = new Dictionary<int, List<SplitLayoutCoordinate>>();
         // A mismatch is only logged, and construction continues.
         if (rowsCount != layout.Length) {
             Debug.LogError("rowsCount must be the length of layout array");
@@ -33,8 +44,12 @@ public class SplitLayoutSplit {
             }
             else {
                 for (int j = 0; j < columnsCount; j++) {
-                    coordinates[i] = new SplitLayoutCoordinate(i, j);
-                    coordinates[i].groupID = layout[i][j];
+                    var coordinate = coordinates[i * columnsCount + j] = new SplitLayoutCoordinate(j, i);
+                    coordinate.groupID = layout[i][j];
+                    if (!splitLayoutAreas.ContainsKey(coordinate.groupID)) {
+                        splitLayoutAreas[coordinate.groupID] = new List<SplitLayoutCoordinate>();
+                    }
+                    splitLayoutAreas[coordinate.groupID].Add(coordinate);
                 }
             }
         }

@@ -45,9 +45,7 @@ namespace MiviRix
 
         void Start()
         {
-            // Registered without lowercasing, so this key's uppercase letters mean Run's
-            // lowercased lookup never finds it.
-            returningCheatDictionary.AddOrChangeDictionaryValue("toggleDebugConsoles", ToggleDebugConsoles);
+            AddReturningCheat("toggleDebugConsoles", ToggleDebugConsoles);
         }
 
         public void AddCheat(string key, Action cheat)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using VelriTo;
 
 namespace TorleDex {
     public static class MeshGenerationUtils {

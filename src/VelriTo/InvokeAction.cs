@@ -26,18 +26,18 @@ namespace VelriTo {
         }
 
         /// <summary>
-        /// Runs action when the condition is met. infinite and ignoreTimeScale are passed through
+        /// Runs action when the condition is met. infinite and unscaledTime are passed through
         /// unchanged.
         /// </summary>
-        public static ActionTaskHandler Invoke(Func<bool> condition, Action  action, bool infinite = false, bool ignoreTimeScale = false) {
-            return Invoke(new InvokeData { action = action, condition = condition, infinite = infinite, ignoreTimeScale = ignoreTimeScale });
+        public static ActionTaskHandler Invoke(Func<bool> condition, Action  action, bool infinite = false, bool unscaledTime = false) {
+            return Invoke(new InvokeData { action = action, condition = condition, infinite = infinite, ignoreTimeScale = unscaledTime });
         }
 
         /// <summary>
         /// duration and infinite are passed through unchanged.
         /// </summary>
-        public static ActionTaskHandler Invoke(Action action, float duration, bool infinite = false) {
-            return Invoke(new InvokeData { infinite = infinite, duration = duration, action = action});
+        public static ActionTaskHandler Invoke(Action action, float duration, bool infinite = false, bool unscaledTime = false) {
+            return Invoke(new InvokeData { infinite = infinite, duration = duration, action = action, ignoreTimeScale = unscaledTime});
         }
     }
 }
