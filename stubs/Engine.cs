@@ -265,8 +265,6 @@ namespace UnityEngine
         /// </summary>
         public static bool running = true;
 
-        public static IReadOnlyList<GameObject> Objects { get { return objects; } }
-
         /// <summary>
         /// Input.GetKeyUp(key) is true during the next Step.
         /// </summary>

@@ -17,11 +17,6 @@ namespace UnityEngine
 
         public static Vector2 zero { get { return new Vector2(0, 0); } }
         public static Vector2 one { get { return new Vector2(1, 1); } }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ")";
-        }
     }
 
     public struct Vector3
@@ -77,11 +72,6 @@ namespace UnityEngine
         {
             return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode();
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ")";
-        }
     }
 
     public struct Color
@@ -135,7 +125,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, X, F10, F12
+        X, F10, F12
     }
 
     public static class Input
