@@ -8,10 +8,10 @@ public class Leafs : MonoBehaviour {
     float bottomOffSetting = 0.06f;
     float randomness = 0.08f;
     /// <summary>
-    /// Static, so the first instance's original mesh is the source for every redraw on every Leafs.
+    /// This Leafs' original mesh, the source for each of its redraws.
     /// Caching it keeps a redraw from growing leaves on already generated leaves.
     /// </summary>
-    public static Mesh oldMesh;
+    public Mesh oldMesh;
 
     // Use this for initialization
     void Start () {

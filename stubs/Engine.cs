@@ -254,7 +254,10 @@ namespace UnityEngine
     /// </summary>
     public static class Host
     {
-        internal static readonly List<GameObject> objects = new List<GameObject>();
+        /// <summary>
+        /// Every object in the scene.
+        /// </summary>
+        public static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
         static readonly List<Routine> routines = new List<Routine>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
