@@ -29,7 +29,8 @@ public class GenericSettingsPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Static, so settings survive scene loads and accumulate until RemoveSettings.
+    /// Static, so settings survive scene loads and accumulate until RemoveSettings; a destroyed
+    /// panel's standard buttons go with it.
     /// </summary>
     static List<GenericSetting> genericSettings = new List<GenericSetting>();
 
@@ -38,7 +39,7 @@ public class GenericSettingsPanel : MonoBehaviour
     {
         if (createStandardButtons)
         {
-            // Added on every Start, so re-creating the panel duplicates these buttons.
+            // Added on every Start; OnDestroy removes them, so a re-created panel has one set.
             AddSetting(new GenericSetting("Tehdas asetukset", ClearPrefs));
             AddSetting(new GenericSetting("Peruuta muutokset", ResetSettings));
             AddSetting(new GenericSetting("Tallenna", SaveSettings));
@@ -137,6 +138,7 @@ public class GenericSettingsPanel : MonoBehaviour
         {
             SaveSettings();
         }
+        genericSettings.RemoveAll(s => s.onToggle != null && s.onToggle.Target == this);
     }
 
     [ContextMenu("clear prefs")]

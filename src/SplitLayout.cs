@@ -64,7 +64,7 @@ public class SplitLayoutSplit {
     /// First throws when no coordinate matches.
     /// </summary>
     private int GetGroupAtCoordinate(SplitLayoutCoordinate coord) {
-        var theThing = coordinates.First(x => coord.x == x.x && coord.y == x.y);
+        var theThing = coordinates.First(x => x != null && coord.x == x.x && coord.y == x.y);
         return theThing.groupID;
     }
 

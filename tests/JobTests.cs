@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using CSVParsing;
 using TorleDex;
@@ -37,8 +36,7 @@ public class JobTests : SceneTest
     [Fact]
     public void CsvCellsAreReadByColumnRowAndType()
     {
-        string nl = Environment.NewLine;
-        string csv = "name_str,hp_int;speed_float" + nl + "cena,100;1.5" + nl + nl + "buff,x;2";
+        string csv = "name_str,hp_int;speed_float\r\ncena,100;1.5\n\nbuff,x;2";
 
         Assert.Equal(new List<string> { "cena", "buff" }, csv.GetCSVColumn("name_str"));
         Assert.Equal("100", csv.GetCSVRow()["hp_int"]);

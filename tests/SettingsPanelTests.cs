@@ -81,6 +81,12 @@ public class SettingsPanelTests : SceneTest
 
         Row(panel, "Tehdas asetukset").OnToggle();
         Assert.False(PlayerPrefs.HasKey("volume"));
+
+        GenericSettingsPanel again = UnityEngine.Object.Instantiate(panel);
+        UnityEngine.Object.Destroy(panel.gameObject);
+        Host.Step();
+        again.Refresh();
+        Assert.Single(again.clones, x => x.mySetting.name == "Tallenna");
     }
 
     [Fact]

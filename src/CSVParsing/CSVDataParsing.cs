@@ -5,8 +5,7 @@ using UnityEngine;
 namespace CSVParsing
 { 
     /// <summary>
-    /// Lines split on Environment.NewLine, so a file with other line endings arrives as one line;
-    /// cells split on both ',' and ';' with no quoting.
+    /// Lines split on "\r\n" or "\n"; cells split on both ',' and ';' with no quoting.
     /// </summary>
     public static class CSVDataParsing
     {
@@ -19,7 +18,7 @@ namespace CSVParsing
         public static List<string> GetCSVColumn(this string csvData, string columnKey)
         {
             // Empty lines are dropped, so row indices count only non-empty lines.
-            string[] data = csvData.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] data = csvData.Split(new string[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
             List<string> csvColumnValues = new List<string>();
             string[] row = data[0].Split(new char[] { ',', ';' });
             int loc = 0;
@@ -70,7 +69,7 @@ namespace CSVParsing
                 Debug.Log("index 0 should be reseverved for header values. data rows should start at 1");
             }
 
-            string[] data = csvData.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] data = csvData.Split(new string[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
             List<string> headers = new List<string>();
             string[] row = new string[] { };
 
@@ -139,7 +138,7 @@ namespace CSVParsing
 
         public static int GetTotalRowCount(this string csvData)
         {
-            string[] data = csvData.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] data = csvData.Split(new string[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
             // Includes the header line.
             return data.Length;

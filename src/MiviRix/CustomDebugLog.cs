@@ -97,6 +97,12 @@ namespace MiviRix
             clearing = false;
         }
 
+        private void OnDisable()
+        {
+            // Deactivation stops ClearNew, so the next changed value starts a new clear.
+            clearing = false;
+        }
+
         public void Refresh()
         {
             logText.text = normalLogs + "\n";
