@@ -212,17 +212,13 @@ public class GenericSettingsPanel : MonoBehaviour
     /// </summary>
     public static void MakeClassAdjustableFromSettings<T>(T adjustable) where T : ISettingsClass
     {
-        ISettingsClass casted = (ISettingsClass)adjustable;
-        FieldInfo[] genericSettingFields = casted.GetType().GetFields();
-        MethodInfo[] methods = casted.GetType().GetMethods();
+        FieldInfo[] genericSettingFields = adjustable.GetType().GetFields();
+        MethodInfo[] methods = adjustable.GetType().GetMethods();
         List<GenericSetting> settings = new List<GenericSetting>();
-        List<string> failedMethodNames = new List<string>();
+        List<string> settingMethodNames = new List<string>();
 
         foreach (MethodInfo m in methods)
         {
-            // Copied to a local so each lambda captures its own method.
-            MethodInfo c = m;
-
             object[] attributes = m.GetCustomAttributes(typeof(SettingMethod), false);
             if (attributes.Length > 0)
             {
@@ -233,11 +229,11 @@ public class GenericSettingsPanel : MonoBehaviour
                     throw new Exception("generic setting panel methods must return string output. I.E \"on / off\" type of  thing. also no parameters");
                 }
 
-                failedMethodNames.Add(m.Name);
+                settingMethodNames.Add(m.Name);
 
                 settings.Add(new GenericSetting((attributes[0] as SettingMethod).name, () =>
                 {
-                    string result = c.Invoke(adjustable, null) as string;
+                    string result = m.Invoke(adjustable, null) as string;
                     Debug.Log(m.Name);
                     return result;
                 }));
@@ -249,16 +245,15 @@ public class GenericSettingsPanel : MonoBehaviour
             object[] attributes = s.GetCustomAttributes(typeof(SettingRange), false);
             if (attributes.Length > 0)
             {
-                FieldInfo c = s;
                 SettingRange attribute = attributes[0] as SettingRange;
 
                 // Slider 0.5 on a range 10 to 20 sets 15; the start position inverts the current
                 // value.
                 settings.Add(new GenericSetting(attribute.settingName, (float amount) =>
                 {
-                    c.SetValue(adjustable, Mathf.Lerp(attribute.minAmount, attribute.maxAmount, amount));
-                    return c.GetValue(adjustable).ToString();
-                }, Mathf.InverseLerp(attribute.minAmount, attribute.maxAmount, (float)c.GetValue(adjustable))));
+                    s.SetValue(adjustable, Mathf.Lerp(attribute.minAmount, attribute.maxAmount, amount));
+                    return s.GetValue(adjustable).ToString();
+                }, Mathf.InverseLerp(attribute.minAmount, attribute.maxAmount, (float)s.GetValue(adjustable))));
             }
         }
 
