@@ -64,35 +64,34 @@ public class SplitLayoutSplit {
     /// First throws when no coordinate matches.
     /// </summary>
     private int GetGroupAtCoordinate(SplitLayoutCoordinate coord) {
-        var theThing = coordinates.First(x => x != null && coord.x == x.x && coord.y == x.y);
-        return theThing.groupID;
+        return coordinates.First(x => x != null && coord.x == x.x && coord.y == x.y).groupID;
     }
 
 
     /// <summary>
-    /// Up is +1 y and Left is -1 x; any other value is treated as Down (-1 y). An out-of-bounds
-    /// neighbour never counts as the same group.
+    /// Up is +1 y, Left -1 x, Right +1 x and Down -1 y. An out-of-bounds neighbour never counts as
+    /// the same group.
     /// </summary>
     private bool IsSameGroupID(SplitLayoutCoordinate current, Direction dir) {
-        SplitLayoutCoordinate coordinates = null;
+        SplitLayoutCoordinate neighbour = null;
         if (dir == Direction.Up) {
-            coordinates = new SplitLayoutCoordinate(current, 0, 1);
+            neighbour = new SplitLayoutCoordinate(current, 0, 1);
         }
         else if (dir == Direction.Left) {
-            coordinates = new SplitLayoutCoordinate(current, -1, 0);
+            neighbour = new SplitLayoutCoordinate(current, -1, 0);
         }
         else if (dir == Direction.Right) {
-            coordinates = new SplitLayoutCoordinate(current, 1, 0);
+            neighbour = new SplitLayoutCoordinate(current, 1, 0);
         }
         else {
-            coordinates = new SplitLayoutCoordinate(current, 0, -1);
+            neighbour = new SplitLayoutCoordinate(current, 0, -1);
         }
 
-        if (IsCoordinateOverBounds(coordinates)) {
+        if (IsCoordinateOverBounds(neighbour)) {
             return false;
         }
 
-        if (GetGroupAtCoordinate(coordinates) == GetGroupAtCoordinate(current)) {
+        if (GetGroupAtCoordinate(neighbour) == GetGroupAtCoordinate(current)) {
             return true;
         }
 
