@@ -64,8 +64,8 @@ public class ObjectSelectionWindow : MonoBehaviour {
         for (int i = 0; i < selectable.Count; i++) {
             // Declared inside the loop, so each button's lambda captures its own item.
             var item = new SelectionWindowItem<T>(selectable[i], comfirmationPresquisities, nameOfTheObject, description);
-            var casted = RandomUtils.DoTheStandardCloningThing(buttonTemplate, clones, buttonHolder);
-            casted.text.text = nameOfTheObject(selectable[i]);
+            var clone = RandomUtils.DoTheStandardCloningThing(buttonTemplate, clones, buttonHolder);
+            clone.text.text = nameOfTheObject(selectable[i]);
             var canBeActivated = true;
             if (comfirmationPresquisities != null) {
                 canBeActivated = comfirmationPresquisities(selectable[i]);
@@ -74,35 +74,35 @@ public class ObjectSelectionWindow : MonoBehaviour {
             if (!canBeActivated) {
                 // Gray only marks the item. Clicking it still selects it and shows its
                 // description.
-                casted.text.color = Color.gray;
+                clone.text.color = Color.gray;
             }
-            casted.onSendData = (x) => {
+            clone.onSendData = (x) => {
                 Select(item);
             };
-            casted.someData = item;
+            clone.someData = item;
 
         }
         buttonTemplate.gameObject.SetActive(false);
     }
     Button AddButton(bool leftSide, string name, Action onClick) {
-        var temp = MakeBasicButton(leftSide, name);
-        temp.noArgsSendData = onClick;
-        return temp.button;
+        var buttonAndText = MakeBasicButton(leftSide, name);
+        buttonAndText.noArgsSendData = onClick;
+        return buttonAndText.button;
     }
     ButtonAndText MakeBasicButton(bool leftSide, string name) {
-        Button gameObject;
+        Button clone;
         if (leftSide) {
             // Same activate, clone, deactivate pattern as the list template.
             bigButtonTemplateLeft.gameObject.SetActive(true);
-            gameObject = RandomUtils.DoTheStandardCloningThing(bigButtonTemplateLeft, bigButtonLeftClones);
+            clone = RandomUtils.DoTheStandardCloningThing(bigButtonTemplateLeft, bigButtonLeftClones);
             bigButtonTemplateLeft.gameObject.SetActive(false);
         }
         else {
             bigButtonTemplateRight.gameObject.SetActive(true);
-            gameObject = RandomUtils.DoTheStandardCloningThing(bigButtonTemplateRight, bigButtonRightClones);
+            clone = RandomUtils.DoTheStandardCloningThing(bigButtonTemplateRight, bigButtonRightClones);
             bigButtonTemplateRight.gameObject.SetActive(false);
         }
-        var cloneText = gameObject.gameObject.GetOrAddComponent<ButtonAndText>();
+        var cloneText = clone.gameObject.GetOrAddComponent<ButtonAndText>();
         cloneText.GetButtonAndText();
         cloneText.text.text = name;
         return cloneText;
