@@ -50,11 +50,11 @@ public class GiveErrors : MonoBehaviour
             // again.
             GameObject go = Instantiate(errorGo);
             go.transform.SetParent(errorCanvas.transform, false);
-            RectTransform getC = errorGo.GetComponent<RectTransform>();
+            RectTransform templateRect = errorGo.GetComponent<RectTransform>();
 
             // Moves the template, not the clone, so each later window lands 5 units further left
             // and down; the offset persists across batches.
-            getC.anchoredPosition = new Vector2(getC.anchoredPosition.x - 5, getC.anchoredPosition.y - 5);
+            templateRect.anchoredPosition = new Vector2(templateRect.anchoredPosition.x - 5, templateRect.anchoredPosition.y - 5);
             errorGo.SetActive(false);
 
             yield return new WaitForSeconds(0.1f);
