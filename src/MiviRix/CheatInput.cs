@@ -77,7 +77,7 @@ namespace MiviRix
             }
             else
             {
-                string verdict = string.Empty;
+                string verdict;
                 // On no match the input is overwritten with CheckMatch's suggestion and its
                 // verdict is shown.
                 input.text = RandomUtils.CheckMatch(AllKeys, input.text, out verdict);

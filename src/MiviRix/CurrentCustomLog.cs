@@ -81,7 +81,7 @@ namespace MiviRix
             // Highlights only when the key is new or its value changed.
             bool refreshWithNew = !current.listenerSlots.ContainsKey(key) || logData != current.listenerSlots[key];
 
-            current.listenerSlots.AddOrChangeDictionaryValue<string, string>(key, logData);
+            current.listenerSlots.AddOrChangeDictionaryValue(key, logData);
 
             if (refreshWithNew)
             {

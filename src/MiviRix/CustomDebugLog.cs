@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using MiviRix;
-using MiviRix;
 using VelriTo;
 using System.Diagnostics;
 

@@ -8,7 +8,7 @@ namespace MiviRix
         /// <summary>
         /// Inserts or overwrites, so registering a key twice never throws.
         /// </summary>
-        public static void AddOrChangeDictionaryValue<Tone, Ttwo>(this Dictionary<Tone, Ttwo> dic, Tone key, Ttwo value)
+        public static void AddOrChangeDictionaryValue<TKey, TValue>(this Dictionary<TKey, TValue> dic, TKey key, TValue value)
         {
             if (dic.ContainsKey(key))
             {
