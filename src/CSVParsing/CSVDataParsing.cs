@@ -71,11 +71,8 @@ namespace CSVParsing
 
             string[] data = csvData.Split(new string[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
             List<string> headers = new List<string>();
-            string[] row = new string[] { };
-
-            int loc = 0;
             //get header
-            row = data[0].Split(new char[] { ',', ';' });
+            string[] row = data[0].Split(new char[] { ',', ';' });
 
             for (int i = 0; i < row.Length; i++)
             {
@@ -121,7 +118,7 @@ namespace CSVParsing
             }
             else if (key == "float")
             {
-                return new ParsedObject(floatVal: float.TryParse(dataValue, out floatObject) ? floatObject : floatObject);
+                return new ParsedObject(floatVal: float.TryParse(dataValue, out floatObject) ? floatObject : 0f);
             }
 
             //defaults
